@@ -2,7 +2,6 @@ using System.Text.Json.Serialization;
 using Torritix.SupportAssist.Client.DomainModel;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Plugin.AlertManagement;
 
 namespace Torritix.SupportAssist.Client.Plugin.AlertManagement;
 

@@ -3,7 +3,6 @@ using Torritix.SupportAssist.Client.DomainModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Plugin.AlertManagement;
 using Torritix.SupportAssist.Client.ServiceRegistry;
 using Torritix.SupportAssist.Client.AgentContracts;
 using Torritix.SupportAssist.Client.Utilities;
@@ -29,7 +28,7 @@ public class DataAccess: IDataAccess
     /// <summary>
     /// Handle to central data access.
     /// </summary>
-    private ICentralDataStore CentralDataStore => _pluginResolver.GetInternalPlugin(Constants.AlertManagement.Agent,
+    private ICentralDataStore CentralDataStore => _pluginResolver.GetInternalPlugin(AlertManagement.Agent,
         typeof(ICentralDataStore)) as ICentralDataStore;
     #endregion Private
 

@@ -6,7 +6,6 @@ using Torritix.SupportAssist.Client.SecurityHelper;
 using Torritix.SupportAssist.Client.WebServiceInfrastructure;
 using Torritix.SupportAssist.Client.Logger;
 using ILogger = Torritix.SupportAssist.Client.Logger.ILogger;
-using Plugin.AlertManagement;
 using Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTechDirectService;
 using Torritix.SupportAssist.Client.AgentContracts;
 using Torritix.SupportAssist.Client.DomainModel;
@@ -166,7 +165,7 @@ public class DependencyResolver
                 serviceCollection.AddRestClient();
                 serviceCollection.AddSingleton<IEApiKeyProvider, EApiKeyProvider>();
                 serviceCollection.AddSingleton<IAlertManagementKeyProvider, AlertManagementKeyProvider>();
-                var centralDataStore = _pluginResolver.GetInternalPlugin(Constants.AlertManagement.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
+                var centralDataStore = _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
                 if (centralDataStore is null)
                 {
                     logger.Error("Central Data Store plugin could not be loaded.");

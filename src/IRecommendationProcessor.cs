@@ -17,7 +17,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         /// <param name="alerts"></param>
         /// <param name="isProcessEnqueuedAlerts"></param>
         /// <returns></returns>
-        EAlertStatus GetRecommendation(IEnumerable<AlertDetails> alerts, bool isProcessEnqueuedAlerts);
+        EAlertStatus GetRecommendation(IEnumerable<AlertDetails> alerts, bool isProcessEnqueuedAlerts = false);
 
         /// <summary>
         /// Filters the new alerts from alerts that are received

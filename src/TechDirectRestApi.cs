@@ -38,12 +38,12 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         /// <summary>
         /// CentralDataStore instance
         /// </summary>
-        public ICentralDataStore CentralDataStore => _pluginResolver.GetInternalPlugin(PluginConstants.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
+        public ICentralDataStore CentralDataStore => _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
 
         /// <summary>
         /// SiteConfigurationManager instance
         /// </summary>
-        public ISiteConfigurationManager SiteConfigurationManager => _pluginResolver.GetInternalPlugin(PluginConstants.Agent, typeof(ISiteConfigurationManager)) as ISiteConfigurationManager;
+        public ISiteConfigurationManager SiteConfigurationManager => _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ISiteConfigurationManager)) as ISiteConfigurationManager;
 
         /// <summary>
         /// Calls case creation API

@@ -58,9 +58,9 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
             }
         }
         private IPluginResolver _pluginResolver { get; set; }
-        public ICentralDataStore CentralDataStore => _pluginResolver.GetInternalPlugin(PluginConstants.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
-        private IFileUpload FileUpload => _pluginResolver.GetInternalPlugin(PluginConstants.Agent, typeof(IFileUpload)) as IFileUpload;
-        private ITpmHelper TpmHelper => _pluginResolver.GetInternalPlugin(PluginConstants.Agent, typeof(ITpmHelper)) as ITpmHelper;
+        public ICentralDataStore CentralDataStore => _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
+        private IFileUpload FileUpload => _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(IFileUpload)) as IFileUpload;
+        private ITpmHelper TpmHelper => _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ITpmHelper)) as ITpmHelper;
 
 
         private readonly IAlertUtility _utility;

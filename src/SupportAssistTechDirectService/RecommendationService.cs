@@ -80,7 +80,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
             {
                 // Plugins are resolved on every access, so each property may return null if the
                 // plugin is not registered.
-                IFileUpload plugin = _pluginResolver.GetInternalPlugin(Plugin.AlertManagement.Agent, typeof(IFileUpload)) as IFileUpload;
+                IFileUpload plugin = _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(IFileUpload)) as IFileUpload;
                 return plugin;
             }
         }
@@ -89,7 +89,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
         {
             get
             {
-                ICentralDataStore plugin = _pluginResolver.GetInternalPlugin(Plugin.AlertManagement.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
+                ICentralDataStore plugin = _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ICentralDataStore)) as ICentralDataStore;
                 return plugin;
             }
         }
@@ -98,7 +98,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
         {
             get
             {
-                ITpmHelper plugin = _pluginResolver.GetInternalPlugin(Plugin.AlertManagement.Agent, typeof(ITpmHelper)) as ITpmHelper;
+                ITpmHelper plugin = _pluginResolver.GetInternalPlugin(AlertManagement.Agent, typeof(ITpmHelper)) as ITpmHelper;
                 return plugin;
             }
         }
@@ -108,12 +108,12 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
         public RecommendationService(IPluginResolver pluginResolver)
         {
             _pluginResolver = pluginResolver;
-            IAlertProcessor alertProcessor = Plugin.AlertManagement.DependencyContainer.GetService<IAlertProcessor>();
+            IAlertProcessor alertProcessor = AlertManagement.DependencyContainer.GetService<IAlertProcessor>();
             this._recommendationServicesRest  = alertProcessor.GetServerUrl("SATDAlertsCaseCreationUrl");
-            _restClient = Plugin.AlertManagement.DependencyContainer.GetService<IRestClient>();
-            _eApiKeyProvider = Plugin.AlertManagement.DependencyContainer.GetService<IEApiKeyProvider>();
-            _certificateUtility = Plugin.AlertManagement.DependencyContainer.GetService<ICertificateUtility>();
-            this._utility = Plugin.AlertManagement.DependencyContainer.GetService<IAlertUtility>();
+            _restClient = AlertManagement.DependencyContainer.GetService<IRestClient>();
+            _eApiKeyProvider = AlertManagement.DependencyContainer.GetService<IEApiKeyProvider>();
+            _certificateUtility = AlertManagement.DependencyContainer.GetService<ICertificateUtility>();
+            this._utility = AlertManagement.DependencyContainer.GetService<IAlertUtility>();
         }
 
 
@@ -190,7 +190,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                     AlertDto recommendationRequest = GetRecommendationRequestDTO(alertRequest.TenatiD, alertItem, alertRequest.FusId);
                     // tpmResult is filled by the REST client when the server reports a TPM error.
                     // Its presence aborts the whole batch.
-                    AlertResponseDto recommendationResponse = _restClient.PerformAction<AlertDto, AlertResponseDto>(EHttpRestVerb.POST, requestUrl, headerParams, recommendationRequest, customHeaderInformation, out tpmResult);
+                    AlertResponseDto recommendationResponse = _restClient.PerformAction<AlertDto, AlertResponseDto>(EHttpRestVerb.POST, requestUrl, headerParams, recommendationRequest, customHeaderInformation, ref tpmResult);
                     // Check for the TPM error code and return the response.
                     if (!string.IsNullOrEmpty(tpmResult))
                     {
