@@ -80,6 +80,7 @@ while ((line = Console.In.ReadLine()) != null)
 
 plugin.OnStopPlugin();
 Print(WaitUntil(() => agent.EventNames.Count == 0 && agent.Scheduler.Schedules.Count == 0, 10) ? "stopped" : "stop incomplete: see the log");
+Directory.Delete(workDir, true);
 return 0;
 
 void Run(string[] words)
