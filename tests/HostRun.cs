@@ -31,14 +31,9 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
 
         private HostRun(Action<JsonNode> changeSeed)
         {
-            string data = Path.Combine(RepoRoot, "example", "data");
-            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(_folder, "data", Path.GetRelativePath(data, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            // The host works on its own copy of the shipped program data folder.
             JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(RepoRoot, "example", "seed.json")));
+            seed["install"]["programDataDir"] = Path.Combine(RepoRoot, "example", "data");
             changeSeed?.Invoke(seed);
             string seedFile = WriteFile("seed.json", seed.ToJsonString());
 

@@ -130,15 +130,6 @@ namespace Torritix.SupportAssist.Client.StandIns
 
         public Task<bool> IsUIConnectedAsync() => Task.FromResult(_seed.UiConnected);
 
-        /// <summary>A copy of everything the store holds, for printing.</summary>
-        public object Snapshot()
-        {
-            lock (_sync)
-            {
-                return Copy(new { Alerts = _alerts.Select(stored => stored.Alert), Cases = _cases, LastSevenDaysCaseIds, _seed.AppSettings });
-            }
-        }
-
         private void Upsert(AlertDetails alert, string batchId, bool isEnqueued)
         {
             alert.BatchId = batchId ?? alert.BatchId;
@@ -159,8 +150,6 @@ namespace Torritix.SupportAssist.Client.StandIns
         }
 
         private static T Copy<T>(T value) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(value, HostSeed.JsonOptions), HostSeed.JsonOptions);
-
-        private static object Copy(object value) => JsonSerializer.Deserialize<JsonElement>(JsonSerializer.Serialize(value, HostSeed.JsonOptions));
 
         private sealed record StoredAlert(AlertDetails Alert, long SaveNumber);
     }

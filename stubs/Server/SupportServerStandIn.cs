@@ -72,48 +72,29 @@ namespace Torritix.SupportAssist.Client.StandIns
         private readonly HashSet<string> _environments;
         private readonly Dictionary<string, ServerRule> _rules = new Dictionary<string, ServerRule>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, List<ServerCase>> _cases = new Dictionary<string, List<ServerCase>>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, string> _caseTags = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private readonly HashSet<string> _usedCaseIds = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, (string TrapId, string Status)> _recommendations = new Dictionary<string, (string, string)>(StringComparer.OrdinalIgnoreCase);
         private int _nextRecommendation = 1;
         private long _nextCaseId = 1000001;
-        private bool _started;
 
         /// <summary>Creates a server for http://127.0.0.1:{port}/; seed may be null.</summary>
         public SupportServerStandIn(int port, ServerSeed seed)
         {
             _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            var envs = (seed?.Environments ?? new List<string>()).Where(e => !string.IsNullOrWhiteSpace(e)).Select(e => e.Trim().ToLowerInvariant()).ToList();
-            _environments = new HashSet<string>(envs.Count > 0 ? envs : _allEnvironments);
+            var environments = (seed?.Environments ?? new List<string>()).Select(e => e.Trim().ToLowerInvariant()).ToList();
+            _environments = new HashSet<string>(environments.Count > 0 ? environments : _allEnvironments);
             foreach (var pair in seed?.Rules ?? new Dictionary<string, ServerRule>())
             {
-                if (pair.Key != null && pair.Value != null) _rules[pair.Key] = pair.Value;
+                _rules[pair.Key] = pair.Value;
             }
             foreach (var pair in seed?.Cases ?? new Dictionary<string, List<ServerCase>>())
             {
-                if (pair.Key == null) continue;
-                if (!_cases.TryGetValue(pair.Key, out var list))
-                {
-                    _cases[pair.Key] = list = new List<ServerCase>();
-                    _caseTags[pair.Key] = pair.Key;
-                }
-                foreach (var c in pair.Value ?? new List<ServerCase>())
-                {
-                    if (c == null) continue;
-                    list.Add(c);
-                    if (c.Id != null) _usedCaseIds.Add(c.Id);
-                }
+                _cases[pair.Key] = new List<ServerCase>(pair.Value);
             }
         }
 
         /// <summary>Starts listening and serves requests on background tasks.</summary>
         public void Start()
         {
-            lock (_lock)
-            {
-                if (_started) return;
-                _started = true;
-            }
             _listener.Start();
             Task.Run(AcceptLoopAsync);
         }
@@ -121,7 +102,7 @@ namespace Torritix.SupportAssist.Client.StandIns
         /// <summary>Stops listening.</summary>
         public void Dispose()
         {
-            try { _listener.Close(); } catch (Exception) { }
+            _listener.Close();
         }
 
         private async Task AcceptLoopAsync()
@@ -302,7 +283,7 @@ namespace Torritix.SupportAssist.Client.StandIns
                             ["id"] = c.Id,
                             ["title"] = c.Title,
                             ["status"] = c.Status,
-                            ["servicetag"] = _caseTags[tag],
+                            ["servicetag"] = tag,
                             ["slNo"] = null,
                             ["severity"] = c.Severity,
                             ["createdOn"] = c.CreatedOn,
@@ -335,14 +316,11 @@ namespace Torritix.SupportAssist.Client.StandIns
             var title = Str(firstAlert, "message") ?? $"Alert {Str(firstAlert, "trapId")}";
             lock (_lock)
             {
-                while (_usedCaseIds.Contains(_nextCaseId.ToString(CultureInfo.InvariantCulture))) _nextCaseId++;
                 var id = (_nextCaseId++).ToString(CultureInfo.InvariantCulture);
-                _usedCaseIds.Add(id);
                 var created = new ServerCase { Id = id, Title = title, Status = "Open", Severity = "Medium", CreatedOn = now, LastUpdateOn = now, Source = "SupportAssist" };
                 if (!_cases.TryGetValue(tag, out var list))
                 {
                     _cases[tag] = list = new List<ServerCase>();
-                    _caseTags[tag] = tag;
                 }
                 list.Add(created);
                 return created;
