@@ -315,7 +315,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                         logger.Debug("> ProcessEnqueuedAlerts");
                         // Nothing is dequeued while maintenance mode is on, so queued batches wait
                         // for a later run.
-                        if (ValidationUtility.IsSystemInMaintenanceMode(CentralDataStore.GetAppSettingsValueAsync(EAppSetting.DevMode).ConfigureAwait(false).GetAwaiter().GetResult()))
+                        if (ValidationUtility.IsSystemInMaintenanceMode(CentralDataStore.GetAppSettingsValueAsync(EAppSetting.SASystemInMaintenanceMode).ConfigureAwait(false).GetAwaiter().GetResult()))
                         {
                             logger.Info("System is in maintenance mode. Enqueued Alerts cannot be processed.");
                             return;

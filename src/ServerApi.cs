@@ -1041,8 +1041,8 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 caseCreationAlert.CaseSeverity = auertDetails.CaseSeverity.ToString();
                 caseCreationAlert.Severity = auertDetails.Severity.ToString();
                 caseCreationAlert.Message = auertDetails.AlertMessage;
-                // Properties must be non-null here, and caseCreationAlert.Properties must already
-                // exist, because entries are added to it directly.
+                // Properties must be non-null here; each entry becomes a name/value pair.
+                caseCreationAlert.Properties = new List<CaseCreationProperty>();
                 foreach (var keyvalue in auertDetails.Properties)
                 {
                     var caseCreationProperty = new CaseCreationProperty

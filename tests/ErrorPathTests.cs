@@ -56,6 +56,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
 
             Assert.DoesNotContain(host.StartLines, line => line.StartsWith("case saved"));
             Assert.Contains("recommendation: Success", host.Send("recommend " + Example("alerts/recommend.json")));
+            Assert.DoesNotContain(host.Send("process-enqueued"), line => line.StartsWith("case saved"));
             var alerts = host.Send("store").Where(line => line.StartsWith("alert: ") && !line.Contains("enqueued-batch-1")).ToList();
             Assert.Equal(2, alerts.Count);
             Assert.All(alerts, line => Assert.Contains("recommendation=Undefined enqueued=True", line));

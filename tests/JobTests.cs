@@ -105,6 +105,9 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
         public void CaseIsCreatedFromTheRecommendedAlerts()
         {
             using var host = HostRun.Start();
+            string withProperties = host.WriteFile("properties.json", "[{\"trapId\":\"6F4C1D2A-1B3C-4D5E-8F90-A1B2C3D4E501\",\"eventSource\":\"DataDrivenVallidation\"," +
+                                                                      "\"properties\":{\"Cycles\":\"812\",\"Health\":\"41%\"}}]");
+            Assert.Contains("recommendation: GetRecommendationStatusSuccess", host.Send("recommend " + withProperties));
 
             var created = host.Send("create-case onsite");
 

@@ -122,7 +122,6 @@ namespace Torritix.SupportAssist.Client.DomainModel
     /// <summary>Application settings held by the central data store.</summary>
     public enum EAppSetting
     {
-        DevMode,
         SASystemInMaintenanceMode,
         DDVLastProcessedTime,
         IsManualCaseGenerationTriggered,

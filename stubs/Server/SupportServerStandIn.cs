@@ -229,6 +229,8 @@ namespace Torritix.SupportAssist.Client.StandIns
             {
                 var problem = CheckRecommendation(Str(alert, "recommendationId"));
                 if (problem != null) return Error(400, problem);
+                if (Get(alert, "properties") is JsonNode pairs && (pairs is not JsonArray || pairs.AsArray().Any(p => p is not JsonObject o || Str(o, "name") == null || Get(o, "value") is not JsonValue)))
+                    return Error(400, "properties must be a list of name/value pairs");
             }
             var tag = Str(Get(root, "device") as JsonObject, "serviceTag") ?? Str(alerts[0], "serviceTag");
             if (tag == null) return Error(400, "device.serviceTag is required");
