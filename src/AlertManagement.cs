@@ -55,6 +55,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         private IRecommendationProcessor recommendationProcessor { get; set; }
         private ICaseProcessor caseProcessor { get; set; }
         private IDataAccess dataAccess { get; set; }
+        private Task startTask { get; set; }
         /// <summary>
         /// Static so the singleton agent passed to the constructor is shared with code that has no
         /// instance; a second instance overwrites it.
@@ -125,7 +126,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         /// </summary>
         public void OnStartPlugin()
         {
-            Task.Run(() => { OnAlertManagementPluginStart(); });
+            startTask = Task.Run(() => { OnAlertManagementPluginStart(); });
         }
 
         /// <summary>
@@ -224,19 +225,19 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         }
 
         /// <summary>
-        /// Shutdown also runs on a pool thread; if start returned early or failed, fileProcessor
-        /// and the scheduler may be null here and the task faults unobserved.
+        /// Shutdown also runs on a pool thread, once the start task has finished; if start failed,
+        /// fileProcessor and the scheduler may be null here and the task faults unobserved.
         /// </summary>
         public void OnStopPlugin()
         {
-            Task.Run(() =>
+            startTask.ContinueWith(_ =>
             {
                 fileProcessor.Stop();
                 UnregisterFromSchedulerEvent(SixHoursEventName, SixHoursJob);
                 UnregisterFromSchedulerEvent(TwentyFourHoursEventName, TwentyFourHoursJob);
                 UnregisterFromSchedulerEvent(ECentralDataStoreEvents.AlertManagementDataUpdated.ToString(), AlertChangeEvent);
                 logger.Debug("AlertManagement Plugin - Stopped");
-            });
+            }, TaskScheduler.Default);
         }
         
         /// <summary>

@@ -103,10 +103,10 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         {
             _logger.Debug("GetCulture - " + language);
 
-            // Takes the region part of the current UI culture name, e.g. "en-US" gives "US". A
-            // culture name without a hyphen has no second part and throws
-            // IndexOutOfRangeException.
-            var uiCulture = Convert.ToString(CultureInfo.CurrentUICulture).Split('-')[1];
+            // Takes the region part, the last part of the current UI culture name, e.g. "en-US" and
+            // "zh-Hans-CN" give "US" and "CN". A name without a region, such as "en" or the
+            // invariant "", matches no lookup entry.
+            var uiCulture = Convert.ToString(CultureInfo.CurrentUICulture).Split('-').Last();
             var getDetails = ApplicationConstants.DefaultCultureLookup.Where(x => x.Language.Equals(language));
             LanguageDetails[] getDetailsArray = getDetails as LanguageDetails[] ?? getDetails.ToArray();
 

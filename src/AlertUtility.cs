@@ -54,8 +54,8 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 }
                 else
                 {
-                    ManagementObjectSearcher objectSearcher = new ManagementObjectSearcher("SELECT UserName FROM Win32_ComputerSystem");
-                    ManagementObjectCollection objectCollection = objectSearcher.Get();
+                    using ManagementObjectSearcher objectSearcher = new ManagementObjectSearcher("SELECT UserName FROM Win32_ComputerSystem");
+                    using ManagementObjectCollection objectCollection = objectSearcher.Get();
                     // First() throws if WMI returns no rows. UserName can be null when nobody is
                     // signed in at the console, so the result may be null rather than empty.
                     username = (string)objectCollection.Cast<ManagementBaseObject>().First()["UserName"];

@@ -63,8 +63,12 @@ public class DependencyResolver
         if (_serviceProvider == null)
         {
             // Builds the provider on demand when this is called before InitializeDependencies; it
-            // can stay null if the central data store fails to load.
+            // can stay null if the central data store fails to load, and then no URL is known.
             _serviceProvider = InitializeDependencies;
+            if (_serviceProvider == null)
+            {
+                return string.Empty;
+            }
         }
         SecurityHelper.IEncryptionDecryption decryptionService = _serviceProvider.GetServices<SecurityHelper.IEncryptionDecryption>().FirstOrDefault();
         IEApiKeyProvider eApiKeyProvider = _serviceProvider.GetServices<IEApiKeyProvider>().FirstOrDefault();
@@ -137,8 +141,8 @@ public class DependencyResolver
     {
         get
         {
-            // Returns the cached provider without taking the lock, so services are registered only
-            // once after a successful build.
+            // Returns the cached provider without taking the lock, and checks again inside it, so
+            // services are registered only once after a successful build.
             if (_serviceProvider != null)
             {
                 return _serviceProvider;
@@ -147,6 +151,10 @@ public class DependencyResolver
 
             lock (_syncObject)
             {
+                if (_serviceProvider != null)
+                {
+                    return _serviceProvider;
+                }
                 // Both configuration roots are registered as IConfigurationRoot, so resolving a
                 // single one returns the last added, endPoints.json.
                 serviceCollection.AddSingleton(GetConfig("applicationSettings.json"));

@@ -781,9 +781,9 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         private string GetCulture(string language)
         {
             _logger.Debug(nameof(GetCulture));
-            // The UI culture name is expected to have a region part. For example, "en-US" gives
-            // "US".
-            string uiCulture = Convert.ToString(CultureInfo.CurrentUICulture).Split('-')[1];
+            // The region is the last part of the UI culture name. For example, "en-US" gives "US";
+            // a name without a region, such as "en", matches no lookup entry.
+            string uiCulture = Convert.ToString(CultureInfo.CurrentUICulture).Split('-').Last();
             IEnumerable<LanguageDetails> defaultCultures = ApplicationConstants.DefaultCultureLookup.Where(x => x.Language.Equals(language));
             LanguageDetails[] languageDetails = defaultCultures as LanguageDetails[] ?? defaultCultures.ToArray();
             // If the UI region is not one listed for this language, the first lookup entry is
@@ -1222,7 +1222,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
             {
                 var caseDetails = new CaseDetails
                 {
-                    CaseId = caseCreationResponseModel.SecureData == null ? alertResponse.ServiceRequest.Id : GetCaseId(caseCreationResponseModel.SecureData),
+                    CaseId = caseCreationResponseModel.SecureData == null ? alertResponse?.ServiceRequest.Id : GetCaseId(caseCreationResponseModel.SecureData),
                     ServiceTag = deviceDetails.ServiceTag,
                     ModifiedTime = DateTime.Now.ToUnixTimeStamp(),
                     AccessKey = caseCreationResponseModel.AccessKey,

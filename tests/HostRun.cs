@@ -27,9 +27,10 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
         public static readonly string RepoRoot = FindRepoRoot();
         private readonly string _folder = Directory.CreateTempSubdirectory("host-run").FullName;
         private readonly BlockingCollection<string> _lines = new BlockingCollection<string>();
+        private readonly BlockingCollection<string> _log = new BlockingCollection<string>();
         private readonly Process _process;
 
-        private HostRun(Action<JsonNode> changeSeed)
+        private HostRun(Action<JsonNode> changeSeed, string language)
         {
             // The host works on its own copy of the shipped program data folder.
             JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(RepoRoot, "example", "seed.json")));
@@ -44,7 +45,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
-                Environment = { ["LANG"] = "en_US.UTF-8" }
+                Environment = { ["LANG"] = language }
             };
             _process = Process.Start(start);
             _process.OutputDataReceived += (_, e) =>
@@ -58,7 +59,13 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
                     _lines.CompleteAdding();
                 }
             };
-            _process.ErrorDataReceived += (_, e) => { };
+            _process.ErrorDataReceived += (_, e) =>
+            {
+                if (e.Data != null)
+                {
+                    _log.Add(e.Data);
+                }
+            };
             _process.BeginOutputReadLine();
             _process.BeginErrorReadLine();
             StartLines = ReadUntil(line => line == "started" || line.StartsWith("start incomplete"), 90);
@@ -70,8 +77,8 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
 
         public string DdvFolder { get; }
 
-        /// <summary>Starts the host on the shipped seed as changed by the test.</summary>
-        public static HostRun Start(Action<JsonNode> changeSeed = null) => new HostRun(changeSeed);
+        /// <summary>Starts the host on the shipped seed as changed by the test, under the given LANG.</summary>
+        public static HostRun Start(Action<JsonNode> changeSeed = null, string language = "en_US.UTF-8") => new HostRun(changeSeed, language);
 
         /// <summary>Runs a command and returns what it printed, up to its "done" line.</summary>
         public List<string> Send(string command)
@@ -97,12 +104,12 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
             return path;
         }
 
-        /// <summary>Collects output lines until one matches; fails the test when none comes in time.</summary>
-        public List<string> ReadUntil(Func<string, bool> isLast, int seconds = 30)
+        /// <summary>Collects output lines, or log lines, until one matches; fails the test when none comes in time.</summary>
+        public List<string> ReadUntil(Func<string, bool> isLast, int seconds = 30, bool fromLog = false)
         {
             var lines = new List<string>();
             var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (_lines.TryTake(out string line, Math.Max(0, (int)(deadline - DateTime.UtcNow).TotalMilliseconds)))
+            while ((fromLog ? _log : _lines).TryTake(out string line, Math.Max(0, (int)(deadline - DateTime.UtcNow).TotalMilliseconds)))
             {
                 lines.Add(line);
                 if (isLast(line))

@@ -66,6 +66,10 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
             using (var host = HostRun.Start(seed => seed["appSettings"]["DDVLastProcessedTime"] = NoBacklog))
             {
                 Assert.DoesNotContain(host.StartLines, line => line.StartsWith("case saved"));
+                // A file that fails to parse leaves the stamp, so a later start-up scan takes it again.
+                host.DropDdvFile("Broken_Alerts.xml", "<GandalfAlerts>");
+                host.ReadUntil(line => line.Contains("unable to process DDV Alert file"), fromLog: true);
+                Assert.Contains("setting: DDVLastProcessedTime=" + NoBacklog, host.Send("store"));
             }
         }
 
@@ -104,6 +108,11 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
         [Fact]
         public void CaseIsCreatedFromTheRecommendedAlerts()
         {
+            // A user culture without a region still gives the contact its language.
+            using (var neutral = HostRun.Start(language: "en"))
+            {
+                Assert.Contains("case saved: 1000001 CaseCreated", neutral.StartLines);
+            }
             using var host = HostRun.Start();
             string withProperties = host.WriteFile("properties.json", "[{\"trapId\":\"6F4C1D2A-1B3C-4D5E-8F90-A1B2C3D4E501\",\"eventSource\":\"DataDrivenVallidation\"," +
                                                                       "\"properties\":{\"Cycles\":\"812\",\"Health\":\"41%\"}}]");
@@ -206,6 +215,9 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.Tests
             Assert.Contains("case saved: 1000001 Open", host.StartLines);
             Assert.Contains("notification: ProactiveCollectionSilent 1000001", host.StartLines);
             Assert.Contains("recommendation: GetRecommendationStatusSuccess", host.Send("recommend " + Example("alerts/recommend.json")));
+            // The start-up batch's count comes first, then that of the two alerts handed in, each listed once.
+            host.ReadUntil(line => line.Contains("alerts recommended"), fromLog: true);
+            Assert.EndsWith("GetRecommendation: 2 alerts recommended.", host.ReadUntil(line => line.Contains("alerts recommended"), fromLog: true).Last());
             Assert.Contains("case created: 1000002", host.Send("create-case"));
             Assert.DoesNotContain(host.Send("update-case-status"), line => line.StartsWith("case saved"));
         }

@@ -166,9 +166,6 @@ public class DdvFileProcessor : IDdvFileProcessor, IDisposable
         try
         {
             var file = new FileInfo(filePath);
-            // The processed time is saved before the accessibility check and the parse. A file
-            // that later fails still advances the stamp, and backlog files are not rescanned.
-            CentralDataStore.SaveAppSettingValueAsync(EAppSetting.DDVLastProcessedTime, DateTime.Now.ToString()).ConfigureAwait(false).GetAwaiter().GetResult();
             // New files may still be in the middle of being written. This waits until an exclusive
             // open succeeds.
             if (!IsFileAccessible(filePath))
@@ -181,6 +178,9 @@ public class DdvFileProcessor : IDdvFileProcessor, IDisposable
             // The transformer's sequence is lazy, so Count() parses the alert objects here, and
             // later enumerations rebuild them.
             _logger.Info($"ProcessDdvAlertFile - Incoming Alerts Count: {alerts.Count()}");
+            // The processed time is saved only once the file is read and parsed, so a file that is
+            // locked or fails to parse stays newer than the stamp for the next start-up scan.
+            CentralDataStore.SaveAppSettingValueAsync(EAppSetting.DDVLastProcessedTime, DateTime.Now.ToString()).ConfigureAwait(false).GetAwaiter().GetResult();
 
             // The policy filter may replace the alerts sequence through the ref parameter.
             var policyFilterstatus = _recommendationProcessor.ApplyPolicyToFilterAlerts(ref alerts);
@@ -324,8 +324,7 @@ public class DdvFileProcessor : IDdvFileProcessor, IDisposable
     private bool IsFileAccessible(string filePath)
     {
         _logger.Debug("Checking if DDV File is Fully generated Before Proceeding - " +  filePath);
-        // Up to 10 attempts with 1 second between them, about 9 seconds in all. Even when the 10th
-        // attempt succeeds, the method returns false.
+        // Up to 10 attempts with 1 second between them, about 9 seconds in all.
         int retryCounter = 1;
         bool fileAccessible = false;
         do
@@ -337,9 +336,9 @@ public class DdvFileProcessor : IDdvFileProcessor, IDisposable
 
             _logger.Info("Check if DDV File can be opened.. Attempt :" + retryCounter);
             fileAccessible = CheckIfFileCanBeOpened(filePath);
-            // The counter is checked after the open attempt, so a success on the last try is
-            // discarded.
-            if (retryCounter++ > 9)
+            // The counter is checked after a failed open attempt, so a success on the last try
+            // still counts.
+            if (!fileAccessible && retryCounter++ > 9)
             {
                 _logger.Warning("DDV File  Cannot Be opened " + filePath + "... Cannot process alerts now");
                 return false;

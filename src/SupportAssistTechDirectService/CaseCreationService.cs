@@ -168,13 +168,13 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                         Logger.Info($"Case Creation operation failed; No response or the status are not handled: [WarrantyStatus:{caseResponse?.WarrantyStatus}], [CaseStatus:{caseResponse?.CaseStatus}]");
                         continue;
                     }
-                    // Prefers the decrypted id; note that SecureData still holds ciphertext when
-                    // key or data decryption failed.
+                    // Prefers the decrypted id; SecureData is empty when key or data decryption
+                    // failed.
                     string caseId = !string.IsNullOrEmpty(caseResponse.SecureData) ? caseResponse.SecureData : caseResponse.ServiceRequest.Id;
                     
-                    // A reply accepted only through CaseStatus has no request id; a unique
-                    // "NoCaseId" prefix keeps the record storable.
-                    if (string.IsNullOrEmpty(caseResponse.ServiceRequest.Id))
+                    // A reply accepted only through CaseStatus may have neither a request id nor a
+                    // decrypted id; a unique "NoCaseId" prefix keeps the record storable.
+                    if (string.IsNullOrEmpty(caseId))
                     {
                         caseId = "NoCaseId" + Guid.NewGuid().ToString();
                         Logger.Info("Updating NoCaseId in caseDetails to save the case record in ServiceNow Email Case scenario.");
@@ -292,6 +292,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
             if (string.IsNullOrEmpty(symmetricKey))
             {
                 Logger.Error("Failed to decrypt the symmetric key");
+                caseCreationResponseModel.SecureData = string.Empty;
                 return;
             }
 

@@ -202,8 +202,8 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                     }
 
                     // Each response is matched back onto the full alert list, so one alert may
-                    // receive recommendations set by a later response.
-                    filteredAlert.AddRange(ToAlertType(recommendationResponse, alerts, alertRequest.FusId).ToList());
+                    // receive recommendations set by a later response; each alert is listed once.
+                    filteredAlert.AddRange(ToAlertType(recommendationResponse, alerts, alertRequest.FusId).Except(filteredAlert).ToList());
                 }
 
                 response = new ResponseDetails() { Code = (int)ERecommendationResponseStatus.Success, Message = "" };
