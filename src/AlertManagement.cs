@@ -22,8 +22,8 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
     /// run to completion.
     /// </summary>
     [SupportedOSPlatform("windows")]
-    [Plugin("{D6F1BF9E-1A00-4774-916F-AB09476C07D9}", "AlertManagement", Version = "1.0")]
-    [Descriptor(Description = "AlertManagement Plugin")]
+    [Plugin(PluginId, PluginName, Version = PluginVersion)]
+    [Descriptor(Description = PluginDesc)]
     [Publisher(Name = PublisherCompany, Website = PublisherWebsite, Support = PublisherSupport)]
     [PublishedInterface(typeof(IAlertManagement))]
     [PluginRequires(Id = "{7c9e6679-7425-40de-944b-e07fc1f90ae7}", Version = "1.0")]

@@ -236,7 +236,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
             {
                 // A non-numeric error code makes Convert.ToInt32 throw. In GetRecommendation that
                 // exception lands in the outer catch and yields a 500 response.
-                if (Convert.ToInt32(errorCode) == 3010 || Convert.ToInt32(errorCode) == 3009)
+                if (Convert.ToInt32(errorCode) == AlertManagementConstants.TpmEncryptionFailed || Convert.ToInt32(errorCode) == AlertManagementConstants.TpmInvalidRequest)
                 {
                     _logger.Error("SignVerification Or Encryption failed during alert operation, calling Tpm Reregister");
                     TpmHelper?.ReRegisterAsync().GetAsyncResult();
@@ -257,7 +257,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         {
             // The set of codes treated as TPM failures. This set decides whether debug logs are
             // uploaded.
-            return code == 3006 || code == 3007 || code == 3008 || code == 3009 || code == 3010;
+            return code == AlertManagementConstants.TpmParameterMissing || code == AlertManagementConstants.TpmTimestampInvalid || code == AlertManagementConstants.TpmErrorWhileSignatureValidation || code == AlertManagementConstants.TpmInvalidRequest || code == AlertManagementConstants.TpmEncryptionFailed;
         }
 
         /// <summary>
@@ -528,7 +528,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 {
                     // Codes 3009 and 3010 trigger TPM re-registration. Convert.ToInt32 throws on
                     // non-numeric text, and the callers' catch blocks absorb that.
-                    if (Convert.ToInt32(errorCode) == 3010 || Convert.ToInt32(errorCode) == 3009)
+                    if (Convert.ToInt32(errorCode) == AlertManagementConstants.TpmEncryptionFailed || Convert.ToInt32(errorCode) == AlertManagementConstants.TpmInvalidRequest)
                     {
                         _logger.Error("SignVerification Or Encryption failed during alert operation, calling Tpm Reregister");
                         TpmHelper?.ReRegisterAsync().GetAsyncResult();
@@ -878,7 +878,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 Client = new CaseCreationClient
                 {
                     Id = recommendationDto.RegistrationId,
-                    Type = "SAAGENT",
+                    Type = AlertManagementConstants.ClientType,
                     SubClientType = subClientType.ToString(),
                     Hostname = deviceDetails.GetHostNameByPii(deviceDetails.DeviceName),
                     IpAddress = deviceDetails.IPAddress,
@@ -1034,7 +1034,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 caseCreationAlert.ServiceTag = deviceDetails.ServiceTag;
                 // The format writes a literal GMT followed by the offset from K. The text of K
                 // depends on the DateTime kind returned by the conversion.
-                caseCreationAlert.Timestamp = auertDetails.AlertTimeStamp.ConvertToSystemDateTimeFromUnixTimeStamp().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'GMT'K");
+                caseCreationAlert.Timestamp = auertDetails.AlertTimeStamp.ConvertToSystemDateTimeFromUnixTimeStamp().ToString(AlertManagement.DateTimeFormat);
                 caseCreationAlert.AlertType = auertDetails.IsScheduledOrMonitoredAlert ? AlertType.SCHEDULED.ToString() : AlertType.ON_DEMAND.ToString();
                 caseCreationAlert.AgentSource = subClientType.ToString().ToUpperInvariant();
                 caseCreationAlert.Notes = string.Empty;
@@ -1085,7 +1085,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 recommendationRequestModel.Client = new RecommendationClient
                 {
                     Id = recommendationReqDto.RegistrationId,
-                    Type = "SAAGENT",
+                    Type = AlertManagementConstants.ClientType,
                     SubType = subClientType.ToString()
                 };
                 recommendationRequestModel.RecommendationRequest = [];
@@ -1105,7 +1105,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                         RequestTechnician = eventDeatils.RequestTechnician,
                         Severity = eventDeatils.Severity.ToString(),
                         ServiceTag = deviceDetails.ServiceTag,
-                        Timestamp = eventDeatils.AlertTimeStamp.ConvertToSystemDateTimeFromUnixTimeStamp().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'GMT'K"),
+                        Timestamp = eventDeatils.AlertTimeStamp.ConvertToSystemDateTimeFromUnixTimeStamp().ToString(AlertManagement.DateTimeFormat),
                         TrapId = eventDeatils.TrapId,
                         Code = eventDeatils.EpsaValidationCode,
                         CaseSeverity = eventDeatils.CaseSeverity.ToString()

@@ -250,7 +250,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
         /// <returns></returns>
         private static bool IsTpmErrorCode(int code)
         {
-            return code == 3006 || code == 3007 || code == 3008 || code == 3009 || code == 3010;
+            return code == AlertManagementConstants.TpmParameterMissing || code == AlertManagementConstants.TpmTimestampInvalid || code == AlertManagementConstants.TpmErrorWhileSignatureValidation || code == AlertManagementConstants.TpmInvalidRequest || code == AlertManagementConstants.TpmEncryptionFailed;
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                 {
                     // Only codes 3009 and 3010 trigger re-registration; all five TPM codes trigger
                     // the debug log upload.
-                    if (Convert.ToInt32(errorCode) == 3010 || Convert.ToInt32(errorCode) == 3009)
+                    if (Convert.ToInt32(errorCode) == AlertManagementConstants.TpmEncryptionFailed || Convert.ToInt32(errorCode) == AlertManagementConstants.TpmInvalidRequest)
                     {
                         Logger.Error("SignVerification Or Encryption failed during alert operation, calling Tpm Reregister");
                         //Call Tpmreregister in case the Case creation failed with Signing OR Encryption failure
@@ -362,7 +362,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
             return new ClientDto
             {
                 Id = caseRequestDto.TenatiD,
-                ClientType = "SAAGENT",
+                ClientType = AlertManagementConstants.ClientType,
                 SubClientType = ClientSubType.SDD.ToString(),
                 EmailOptIn = true
             };
@@ -398,7 +398,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                 Client = new ClientDetails
                 {
                     Id = client.Id,
-                    ClientType = "SAAGENT",
+                    ClientType = AlertManagementConstants.ClientType,
                     SubClientType = ClientSubType.SDD.ToString(),
                     EmailOptIn = true
                 }

@@ -363,7 +363,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                     Properties = GetProperties(alert),
                     Client = new ClientDetails
                     {
-                        ClientType = "SAAGENT",
+                        ClientType = AlertManagementConstants.ClientType,
                         SubClientType = ClientSubType.Agent.ToString(),
                         EmailOptIn = true
                     },
@@ -441,7 +441,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                 Client = new ClientDetails
                 {
                     Id = tenantId,
-                    ClientType = "SAAGENT",
+                    ClientType = AlertManagementConstants.ClientType,
                     SubClientType = ClientSubType.Agent.ToString(),
                     EmailOptIn = true
                 },
