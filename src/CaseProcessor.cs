@@ -410,10 +410,8 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
         private List<CaseDetails> GetOpenCaseDetails()
         {
             _logger.Info($"Getting all open case details");
-            var caseDetails = CentralDataStore.GetCaseDetailsAsync().ConfigureAwait(false).GetAwaiter().GetResult()
+            return CentralDataStore.GetCaseDetailsAsync().ConfigureAwait(false).GetAwaiter().GetResult()
                 .Where(c => c.Status != ECaseStatus.Closed.ToString())?.ToList();
-
-            return caseDetails;
         }
 
         /// <summary>

@@ -1190,7 +1190,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
                 }
             }
 
-            if (customerContact.ShippingAddress.Country.Contains(Convert.ToString(':')) || customerContact.ShippingAddress.Country.Contains(Convert.ToString('-')))
+            if (customerContact.ShippingAddress.Country.Contains(':') || customerContact.ShippingAddress.Country.Contains('-'))
             {
                 // The country text is split on ':' or '-'. For example, "AA:123" gives "123" when
                 // code is false and "AA" when it is true.

@@ -72,9 +72,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
             };
 
             // Perform Case Creation
-            IEnumerable<CaseDetails> caseDetails = _caseCreation.CreateCase(caseRequest, recommendationDto.FilteredAlerts);
-
-            return caseDetails;
+            return _caseCreation.CreateCase(caseRequest, recommendationDto.FilteredAlerts);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ public class DdvDataTransformer : IDdvDataTransformer
             TrapId = alert.RuleGuid.Substring(1, 36),
             Severity = ESeverity.Informational,
             AlertMessage = alert.Message,
-            AlertTimeStamp = DateTime.TryParse(alert.DateTime, out DateTime date) ? Convert.ToDateTime(date).ToUnixTimeStamp() : DateTime.MinValue.ToUnixTimeStamp(),
+            AlertTimeStamp = DateTime.TryParse(alert.DateTime, out DateTime date) ? date.ToUnixTimeStamp() : DateTime.MinValue.ToUnixTimeStamp(),
             CaseSeverity = ECaseSeverity.ProactiveSilent,
             IsScheduledOrMonitoredAlert = true,
 
@@ -183,7 +183,7 @@ public class DdvDataTransformer : IDdvDataTransformer
     {
         // EPSA payloads carry their own time, which overrides the alert-level DateTime. An
         // unparseable value falls back to the DateTime.MinValue timestamp.
-        result.AlertTimeStamp = DateTime.TryParse(ePsa.Time, out DateTime date) ? Convert.ToDateTime(date).ToUnixTimeStamp() : DateTime.MinValue.ToUnixTimeStamp();
+        result.AlertTimeStamp = DateTime.TryParse(ePsa.Time, out DateTime date) ? date.ToUnixTimeStamp() : DateTime.MinValue.ToUnixTimeStamp();
         result.EventSource = EEventSource.EnhancedPreBootSystemAssessment;
         result.EpsaValidationCode = ePsa.ValidationCode;
         if (!string.IsNullOrEmpty(ePsa.ErrorCode))

@@ -296,8 +296,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                 string data = $"{timeStamp}:{serviceTag}:{events}";
                 Logger.Debug("Data formed for signing: " + data);
 
-                string signedData = TpmHelper.GetSignedDataAsync(data).GetAsyncResult();
-                return signedData;
+                return TpmHelper.GetSignedDataAsync(data).GetAsyncResult();
             }
             catch (Exception ex)
             {
@@ -343,7 +342,7 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
             alert = GetAlertProperties(alert, deviceDetails);
             if (alert != null)
             {
-                var addRequestTechnician = new AlertDto()
+                return new AlertDto()
                 {
                     TrapId = alert.TrapId,
                     EventId = alert.EventId,
@@ -369,7 +368,6 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
                     },
                     RecommendationId = GetRecommendationId(alert.AlertRecommendations)
                 };
-                return addRequestTechnician;
             }
             return alertDto;
         }
