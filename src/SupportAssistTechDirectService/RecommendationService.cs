@@ -271,17 +271,17 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement.SupportAssistTech
             try
             {
                 // Collect Signature data.
-                const string empty = "null";
+                const string nullText = "null";
                 List<string> listOfEventIds = new List<string>();
                 foreach (var alert in alerts)
                 {
                     // Missing ids are written as the literal "null" so each alert always adds
                     // exactly three entries and the signed string keeps a fixed shape.
-                    string eventId = (string.IsNullOrEmpty(alert.EventId) ? empty : alert.EventId);
+                    string eventId = (string.IsNullOrEmpty(alert.EventId) ? nullText : alert.EventId);
                     listOfEventIds.Add(eventId);
-                    string trapId = (string.IsNullOrEmpty(alert.TrapId) ? empty : alert.TrapId);
+                    string trapId = (string.IsNullOrEmpty(alert.TrapId) ? nullText : alert.TrapId);
                     listOfEventIds.Add(trapId);
-                    string eventSource = alert.EventSource.ToString() ?? empty;
+                    string eventSource = alert.EventSource.ToString() ?? nullText;
                     listOfEventIds.Add(eventSource);
                 }
 
