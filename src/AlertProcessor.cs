@@ -107,15 +107,15 @@ namespace Torritix.SupportAssist.Client.Plugin.AlertManagement
             // "zh-Hans-CN" give "US" and "CN". A name without a region, such as "en" or the
             // invariant "", matches no lookup entry.
             var uiCulture = Convert.ToString(CultureInfo.CurrentUICulture).Split('-').Last();
-            var getDetails = ApplicationConstants.DefaultCultureLookup.Where(x => x.Language.Equals(language));
-            LanguageDetails[] getDetailsArray = getDetails as LanguageDetails[] ?? getDetails.ToArray();
+            var defaultCultures = ApplicationConstants.DefaultCultureLookup.Where(x => x.Language.Equals(language));
+            LanguageDetails[] languageDetails = defaultCultures as LanguageDetails[] ?? defaultCultures.ToArray();
 
             // Keeps the UI region only when the lookup lists it for this language; otherwise the
             // first lookup entry wins. If the lookup has no entry for the language, the array is
             // empty and indexing it throws.
-            if (!getDetailsArray.Any(languageDetail => languageDetail.Culture == uiCulture))
+            if (!languageDetails.Any(languageDetail => languageDetail.Culture == uiCulture))
             {
-                return getDetailsArray[0].Culture;
+                return languageDetails[0].Culture;
             }
             return uiCulture;
         }
